@@ -26,7 +26,7 @@ static class Program
 
         foreach (var entity in Drawing.Entities)
         {
-            Console.WriteLine($"{entity.Value.Kind} {entity.Key}, colour {string.Join(",", entity.Value.Color ?? new int[0])}");
+            Console.WriteLine($"{entity.Value.Kind} {entity.Key}, colour {string.Join(",", entity.Value.Color)}");
             foreach (var x in entity.Value.XData)
                 Console.WriteLine($"  XData {x.Key} = {x.Value}");
             for (var i = 0; i < entity.Value.Sections.Count; i++)
