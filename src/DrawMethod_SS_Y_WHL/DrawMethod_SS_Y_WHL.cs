@@ -64,9 +64,9 @@ namespace DrawMethod_SS_Y_WHL
                 new Point(0, 0, 0.075)
             };
             var polyline = new Polyline();
-            foreach (var (item1, item2) in ps.Zip(new double[11], (p, b) => (p, b)))
+            foreach (var (point, bulge) in ps.Zip(new double[ps.Length], (p, b) => (p, b)))
             {
-                polyline.AddVertex(item1, item2);
+                polyline.AddVertex(point, bulge);
             }
 
             polyline.SetIsClosed(true);
@@ -91,9 +91,9 @@ namespace DrawMethod_SS_Y_WHL
                 new Point(0, 0, 0.075)
             };
             polyline = new Polyline();
-            foreach (var (item1, item2) in ps.Zip(new double[11], (p, b) => (p, b)))
+            foreach (var (point, bulge) in ps.Zip(new double[ps.Length], (p, b) => (p, b)))
             {
-                polyline.AddVertex(item1, item2);
+                polyline.AddVertex(point, bulge);
             }
 
             polyline.SetIsClosed(true);
@@ -118,9 +118,9 @@ namespace DrawMethod_SS_Y_WHL
                 new Point(0, 0, 0.075)
             };
             polyline = new Polyline();
-            foreach (var (item1, item2) in ps.Zip(new double[11], (p, b) => (p, b)))
+            foreach (var (point, bulge) in ps.Zip(new double[ps.Length], (p, b) => (p, b)))
             {
-                polyline.AddVertex(item1, item2);
+                polyline.AddVertex(point, bulge);
             }
 
             polyline.SetIsClosed(true);
