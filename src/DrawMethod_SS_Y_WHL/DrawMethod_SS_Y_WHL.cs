@@ -11,10 +11,10 @@ namespace DrawMethod_SS_Y_WHL
     {
         public (string[] familyName, Action<Dictionary<string, string>, Dictionary<string, double>, List<ulong>> drawMethod) DrawMethod()
         {
-            return (new[] { "SS_Y_WHL" }, 绘制车钩);
+            return (new[] { "SS_Y_WHL" }, 绘制SS_Y_WHL);
         }
 
-        private void 绘制车钩(Dictionary<string, string> s, Dictionary<string, double> d, List<ulong> tempIds)
+        private void 绘制SS_Y_WHL(Dictionary<string, string> s, Dictionary<string, double> d, List<ulong> tempIds)
         {
             var config = this.config(s["族名"]);
             var phi = d["右偏角"] * Math.PI / 180;
