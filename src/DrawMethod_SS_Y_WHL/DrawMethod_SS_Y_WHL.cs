@@ -131,8 +131,8 @@ namespace DrawMethod_SS_Y_WHL
 
             var pls = new[] { pline0, pline1, pline2 };
             var loftSolid = CCreateObject.LoftSolid(ref pls[0], pls.Length);
-            foreach (var i in pls)
-                CCreateObject.ObjectDelete(i);
+            foreach (var pline in pls)
+                CCreateObject.ObjectDelete(pline);
             foreach (var item in s)
                 Tools.AddXData(loftSolid, item.Key, item.Value);
             foreach (var item in d)
